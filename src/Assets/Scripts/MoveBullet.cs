@@ -114,7 +114,7 @@ public class MoveBullet : MonoBehaviour
 			{
 				ElementInfo tempData = other.GetComponent<ElementInfo> ();
 				ActionOnBoss tempAB = other.GetComponent<ActionOnBoss> ();
-				if (tempData.nodeProperties == ElementInfo.TypeProperies.NONE) 
+				if (tempData.nodeProperties == ElementInfo.TypeProperies.EXPLOSION) 
 				{
 					mc_ClassManager.mc_GeneratorLevel.DestroyInstanceBullet (gameObject);
 					tempAB.HitToBoss ();

@@ -74,7 +74,7 @@ public class GUIManager : MonoBehaviour {
     
     public void StartMenu()
     {
-        if (ScreenFader.faderStatus == ScreenFader.FaderStatusType.display_completed)
+        if (ScreenFader.faderStatus == ScreenFader.FadeStatus.fadeStatusIn)
         {
             GameCore.s_GameCore.StopLevelMonitor();
             ScreenFader.objectMethod = gameObject;

@@ -63,7 +63,7 @@ public class GUI_Shop : MonoBehaviour {
 	public void Init () 
 	{
 		// Panel for Menu
-		if (GameCore.s_GameCore.current_menu_status == GameCore.MenuStatusType.MENU)
+		if (GameCore.s_GameCore.current_menu_status == GameCore.MenuStatusType.TITLE)
 		{
 			// Hide Like And Settings
 			GUIManager.s_GUIManager.mc_MenuGUI.mc_Menu_Title_GUI.anim_likeAndSetting.SetTrigger("hide");
@@ -332,7 +332,7 @@ public class GUI_Shop : MonoBehaviour {
 		GUIManager.s_GUIManager.mc_MoneyBar.anim.SetTrigger("hide");
 		GUIManager.s_GUIManager.mc_EnergyBar.anim.SetTrigger("hide");
 		
-		if (GameCore.s_GameCore.current_menu_status == GameCore.MenuStatusType.MENU)
+		if (GameCore.s_GameCore.current_menu_status == GameCore.MenuStatusType.TITLE)
 		{
 			// Show Menu LIke And Settings
 			GUIManager.s_GUIManager.mc_MenuGUI.mc_Menu_Title_GUI.anim_likeAndSetting.SetTrigger("show");

@@ -134,7 +134,7 @@ public class GeneratorLevel : MonoBehaviour {
 
 		zom_node.countForExplosion--;
 
-		if (zom_node.countForExplosion >= 0 && _currentElement.nodeProperties == ElementInfo.TypeProperies.DEFAULT) {
+		if (zom_node.countForExplosion >= 0 && _currentElement.nodeProperties == ElementInfo.TypeProperies.EXPLOSION) {
 			// PATH ZOMBIE UP
 
 			this.DestroyInstanceObject (_currentElement);
@@ -151,7 +151,7 @@ public class GeneratorLevel : MonoBehaviour {
 
 			return newZombieElement;
 
-		} else if (zom_node.countForExplosion < 0 && _currentElement.nodeProperties == ElementInfo.TypeProperies.DEFAULT) {
+		} else if (zom_node.countForExplosion < 0 && _currentElement.nodeProperties == ElementInfo.TypeProperies.EXPLOSION) {
 			// PATH ZOMBIE EXPLOSION IN SEARCH IN SURVIVAL MODE
 
 			if (isRandomLevel) {

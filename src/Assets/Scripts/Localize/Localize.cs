@@ -32,7 +32,7 @@ public class Localize : MonoBehaviour {
 
 
 
-	public enum LanguageType {NON,EN,RU};
+	public enum LanguageType {NONE,EN,RU};
 
 	public static Localize instance;
 	public List<LocalizeData> listLocalizeDates = new List<LocalizeData>();

@@ -16,7 +16,7 @@ public class SelectLevelParams : MonoBehaviour {
 
 		if (number_1 == null) {
 			int lvl = int.Parse (_number);
-			if (_typeLevelNode == Levels_GUI.TypeLevelNode.BOSS) {
+			if (_typeLevelNode == Levels_GUI.TypeLevelNode.CLOSE) {
 
 				if (lvl < 80) {
 					blockSprite.sprite = GUIManager.s_GUIManager.mc_MenuGUI.mc_Menu_Level_Select_GUI.iron_boss_close;
