@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -55,6 +56,23 @@ namespace UnityEngine
 		public static GameObject Find(string name) => objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
 		internal static void Register(GameObject g) => objects.Add(g);
+
+		/// <summary>What the renderer would draw: every active object with a visible sprite, image or text.</summary>
+		public static IEnumerable<string> Screen()
+		{
+			foreach (GameObject g in objects.ToArray())
+			{
+				if (!g.activeInHierarchy) continue;
+				Vector3 p = g.transform.position;
+				string where = " (" + p.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.##", CultureInfo.InvariantCulture) + ")";
+				foreach (Component c in g.components)
+				{
+					if (c is SpriteRenderer sr && sr.enabled && sr.sprite != null && sr.color.a > 0.01f) yield return g.name + ": " + sr.sprite.name + where;
+					else if (c is UI.Image img && img.visible && img.sprite != null) yield return g.name + ": " + img.sprite.name + where;
+					else if (c is UI.Text txt && txt.visible && txt.text.Length > 0) yield return g.name + ": \"" + txt.text + "\"" + where;
+				}
+			}
+		}
 
 		// ------------------------------------------------------------------ frames
 
