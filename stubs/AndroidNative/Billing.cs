@@ -26,7 +26,7 @@ public class BillingResult
 
 public class AndroidInAppPurchaseManager
 {
-	public static AndroidInAppPurchaseManager Instance { get; internal set; } = new AndroidInAppPurchaseManager();
+	public static AndroidInAppPurchaseManager Instance { get; } = new AndroidInAppPurchaseManager();
 
 	public static event Action<BillingResult> ActionProductPurchased;
 	public static event Action<BillingResult> ActionProductConsumed;

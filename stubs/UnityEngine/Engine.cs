@@ -36,7 +36,7 @@ namespace UnityEngine
 			frameCount = 0; quitRequested = false; pendingKey = null; Input.keyUp = null;
 			Time.Reset();
 			PlayerPrefs.Reload();
-			AndroidInAppPurchaseManager.Instance = new AndroidInAppPurchaseManager();
+			AndroidInAppPurchaseManager.Instance.SetPaidForTests(false);
 			AndroidAdMobController.Instance = new AndroidAdMobController();
 		}
 
