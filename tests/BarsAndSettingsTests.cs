@@ -7,7 +7,7 @@ public class BarsAndSettingsTests
 	[Fact]
 	public void EnergyBarShowsEnergyAndTheTimeToTheNextPointAndMoneyBarTheGold()
 	{
-		using GameRun run = new GameRun("energy", 50, "energy_time", (Now - 30).ToString(), "gold", 1234);
+		using GameRun run = new GameRun("energy", 50, "energy_time", (Now - 20).ToString(), "gold", 1234);
 		run.Click("Play");
 		run.Wait(1.5f);
 		Assert.Equal("energy_bg_normal", run.Sprite("energy_bg"));

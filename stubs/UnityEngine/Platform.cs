@@ -147,11 +147,11 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
+			string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
 			request = Task.Run(async () =>
 			{
 				try
 				{
-					string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
 					HttpClientHandler handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
 					if (handler.UseProxy) handler.Proxy = new WebProxy(proxy);
 					using HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
