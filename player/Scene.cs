@@ -556,9 +556,9 @@ public static class Scene
 
 	// ------------------------------------------------------------------ windows
 
-	static (GameObject, GUIManagerAction) Window(GUI_Manager windows, string name, GUI_Manager.WindowType type, float y)
+	static (GameObject, GUIManagerAction) Window(GUI_Manager windows, string name, GUI_Manager.WindowType type)
 	{
-		GameObject root = UiObj(name, null, 40, y, false);
+		GameObject root = UiObj(name, null, 40, 0, false);
 		GUIManagerAction action = root.AddComponent<GUIManagerAction>();
 		action.type_window = type;
 		action.anim = Anim(root, Key("open", 0.3f, "ShowAnimationFinish"), Key("close", 0.3f, "CloseAnimationFinish"));
@@ -573,7 +573,7 @@ public static class Scene
 		windows.fader_anim = Anim(fader, Key("active", 0, null, half, true), Key("deactive", 0, null, half, false));
 		windows.loadingImage = Spr("Loading", null, 0, 0, "loading", false).gameObject;
 
-		(GameObject root, GUIManagerAction action) w = Window(windows, "GameOver", GUI_Manager.WindowType.GameOver, 0);
+		(GameObject root, GUIManagerAction action) w = Window(windows, "GameOver", GUI_Manager.WindowType.GameOver);
 		GUI_GameOver go = w.root.AddComponent<GUI_GameOver>();
 		go.thisMenegeAction = w.action;
 		go.title_txt = Txt("gameover_title", w.root.transform, 40, 2);
@@ -585,7 +585,7 @@ public static class Scene
 		go.addclick_coin_img = Img("gameover_touches_coin", w.root.transform, 39.7f, 0, "coin_icon");
 		go.add_hod_price_txt = Txt("gameover_touches_price", w.root.transform, 40.3f, 0);
 
-		w = Window(windows, "Victory", GUI_Manager.WindowType.Victory, 0);
+		w = Window(windows, "Victory", GUI_Manager.WindowType.Victory);
 		GUI_Victory v = w.root.AddComponent<GUI_Victory>();
 		v.thisMenegeAction = w.action;
 		v.title_txt = Txt("victory_title", w.root.transform, 40, 2);
@@ -598,7 +598,7 @@ public static class Scene
 		v.retry_hod_price_txt = Txt("victory_retry_price", w.root.transform, 38.8f, -1.6f);
 
 		// The pause, record and last-level windows hold their English texts, as the inspector gives them.
-		w = Window(windows, "Pause", GUI_Manager.WindowType.Pause, 0);
+		w = Window(windows, "Pause", GUI_Manager.WindowType.Pause);
 		GUI_Pause p = w.root.AddComponent<GUI_Pause>();
 		p.thisMenegeAction = w.action;
 		p.title_level_txt = Txt("pause_title", w.root.transform, 40, 2, "Pause");
@@ -606,7 +606,7 @@ public static class Scene
 		p.shop_btn_img = UiButton("PauseShop", w.root.transform, 38.5f, -1, p, "Shop", null, "pause_shop_btn_en");
 		p.menu_btn_img = UiButton("PauseMenu", w.root.transform, 41.5f, -1, p, "CloseAndReturnMenu", null, "pause_menu_btn_en");
 
-		w = Window(windows, "Settings", GUI_Manager.WindowType.Settings, 0);
+		w = Window(windows, "Settings", GUI_Manager.WindowType.Settings);
 		GUI_Settings st = w.root.AddComponent<GUI_Settings>();
 		st.thisMenegeAction = w.action;
 		st.lang_title_img = Img("settings_lang_title", w.root.transform, 40, 2);
@@ -620,7 +620,7 @@ public static class Scene
 		st.sound_img = UiButton("Sound", w.root.transform, 40, -1, st, "SoundClick", null, "sound_on");
 		UiButton("SettingsClose", w.root.transform, 42, 2.5f, st, "Close", null, "close_btn");
 
-		w = Window(windows, "Reward", GUI_Manager.WindowType.Reward, 0);
+		w = Window(windows, "Reward", GUI_Manager.WindowType.Reward);
 		GUI_Reward r = w.root.AddComponent<GUI_Reward>();
 		r.thisMenegeAction = w.action;
 		r.title_txt = Txt("reward_title", w.root.transform, 40, 1.5f);
@@ -628,7 +628,7 @@ public static class Scene
 		r.reward_count_txt = Txt("reward_count", w.root.transform, 40.5f, 0);
 		UiButton("RewardClose", w.root.transform, 42, 2.5f, r, "Close", null, "close_btn");
 
-		w = Window(windows, "RecordScore", GUI_Manager.WindowType.RecordScore, 0);
+		w = Window(windows, "RecordScore", GUI_Manager.WindowType.RecordScore);
 		GUI_RecordScore rs = w.root.AddComponent<GUI_RecordScore>();
 		rs.thisMenegeAction = w.action;
 		rs.title_txt = Txt("record_title", w.root.transform, 40, 1.5f, "New record");
@@ -636,7 +636,7 @@ public static class Scene
 		rs.reward_count_txt = Txt("record_count", w.root.transform, 40.5f, 0);
 		UiButton("RecordClose", w.root.transform, 42, 2.5f, rs, "Close", null, "close_btn");
 
-		w = Window(windows, "LastLevel", GUI_Manager.WindowType.LastLevel, 0);
+		w = Window(windows, "LastLevel", GUI_Manager.WindowType.LastLevel);
 		GUI_LastLevel ll = w.root.AddComponent<GUI_LastLevel>();
 		ll.thisMenegeAction = w.action;
 		ll.title_txt = Txt("last_level_title", w.root.transform, 40, 1, "This is the last level");
@@ -647,7 +647,7 @@ public static class Scene
 
 	static void BuildShop(GUI_Manager windows)
 	{
-		(GameObject root, GUIManagerAction action) = Window(windows, "Shop", GUI_Manager.WindowType.Shop, 0);
+		(GameObject root, GUIManagerAction action) = Window(windows, "Shop", GUI_Manager.WindowType.Shop);
 		GUI_Shop shop = root.AddComponent<GUI_Shop>();
 		shop.thisMenegeAction = action;
 		Transform t = root.transform;

@@ -77,13 +77,19 @@ public sealed class GameRun : IDisposable
 		return found;
 	}
 
-	/// <summary>From the title, through the start menu and the level select, into level N (its page is the one the select opens).</summary>
-	public void OpenLevel(int level)
+	/// <summary>From the title, through the start menu, to the level select.</summary>
+	public void OpenLevelSelect()
 	{
 		Click("Play");
 		Wait(1);
 		Click("Puzzle");
 		Wait(1);
+	}
+
+	/// <summary>From the title into level N (on the page that the level select opens).</summary>
+	public void OpenLevel(int level)
+	{
+		OpenLevelSelect();
 		Click("levels" + ((level - 1) / 10 % 2 + 1) + "_btn_" + ((level - 1) % 10 + 1));
 		Wait(2);
 	}

@@ -7,10 +7,7 @@ public class LevelSelectTests
 	public void PageMarksLevelsAndRefusesClosedOnesAndSendsLowEnergyToTheShop()
 	{
 		using GameRun run = new GameRun("LevelsComplete", Completed(25), "energy", 3, "energy_time", Now.ToString());
-		run.Click("Play");
-		run.Wait(1);
-		run.Click("Puzzle");
-		run.Wait(1);
+		run.OpenLevelSelect();
 		Assert.Equal("block_complete", run.Sprite("levels1_btn_5"));
 		Assert.Equal("gold_2", run.Sprite("levels1_num_5_1"));
 		Assert.Equal("gold_5", run.Sprite("levels1_num_5_2"));
@@ -48,20 +45,14 @@ public class LevelSelectTests
 	public void BossBlocksShowClosedOpenAndBeatenBosses()
 	{
 		using GameRun run = new GameRun("LevelsComplete", Completed(10));
-		run.Click("Play");
-		run.Wait(1);
-		run.Click("Puzzle");
-		run.Wait(1);
+		run.OpenLevelSelect();
 		Assert.Equal("iron_boss_close", run.Sprite("levels2_btn_10"));
 		run.Click("PreviousPage");
 		run.Wait(1);
 		Assert.Equal("pumpkin_boss_active", run.Sprite("levels1_btn_10"));
 
 		run.Restart();
-		run.Click("Play");
-		run.Wait(1);
-		run.Click("Puzzle");
-		run.Wait(1);
+		run.OpenLevelSelect();
 		run.Click("PreviousPage");
 		run.Wait(1);
 		run.Click("PreviousPage");
@@ -73,10 +64,7 @@ public class LevelSelectTests
 	public void LastPageLeadsToTheLastLevelNotice()
 	{
 		using GameRun run = new GameRun("LevelsComplete", Completed(199));
-		run.Click("Play");
-		run.Wait(1);
-		run.Click("Puzzle");
-		run.Wait(1);
+		run.OpenLevelSelect();
 		Assert.Equal("vedma_boss_passive", run.Sprite("levels2_btn_10"));
 		run.Click("NextPage");
 		run.Wait(1);

@@ -31,10 +31,7 @@ public class ServicesTests
 		Assert.Equal(1, run.Core.user_gold);
 		Assert.Equal(93, run.Core.user_energy);
 		Assert.Equal(Localize.LanguageType.RU, Localize.GetInstance().currentLanguage);
-		run.Click("Play");
-		run.Wait(1);
-		run.Click("Puzzle");
-		run.Wait(1);
+		run.OpenLevelSelect();
 		Assert.Equal("block_complete", run.Sprite("levels1_btn_1"));
 		Assert.Equal("block_open", run.Sprite("levels1_btn_2"));
 	}
@@ -135,10 +132,7 @@ public class ServicesTests
 	public void EveryThirdVictoryPastLevelTenShowsAnInterstitial()
 	{
 		using GameRun run = new GameRun("LevelsComplete", Completed(11));
-		run.Click("Play");
-		run.Wait(1);
-		run.Click("Puzzle");
-		run.Wait(1);
+		run.OpenLevelSelect();
 		run.Click("PreviousPage");
 		run.Wait(1);
 		run.Click("levels1_btn_1");

@@ -50,10 +50,7 @@ public class StartAndMenuTests
 		Assert.Equal(GameCore.MenuStatusType.TITLE, run.Core.current_menu_status);
 		Assert.True(run.Shown("Play"));
 
-		run.Click("Play");
-		run.Wait(1);
-		run.Click("Puzzle");
-		run.Wait(1);
+		run.OpenLevelSelect();
 		Assert.Equal(GameCore.MenuStatusType.SELECT_LEVEL, run.Core.current_menu_status);
 		run.Escape();
 		Assert.Equal(GameCore.MenuStatusType.START, run.Core.current_menu_status);
