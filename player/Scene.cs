@@ -253,6 +253,7 @@ public static class Scene
 		bullet.tag = "Bullet";
 		bullet.AddComponent<SpriteRenderer>().sprite = S("bullet");
 		bullet.AddComponent<CircleCollider2D>().radius = 0.1f;
+		bullet.AddComponent<Rigidbody2D>();
 		bullet.AddComponent<MoveBullet>().speed = 6f;
 		generator.bullet_instance = bullet;
 

@@ -173,6 +173,9 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>A moving body: two colliders meet (OnTriggerEnter2D) only where one of them has one, as in Unity.</summary>
+	public sealed class Rigidbody2D : Component { }
+
 	public sealed class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);

@@ -445,7 +445,8 @@ namespace UnityEngine
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < live.Length; i++)
 				for (int j = i + 1; j < live.Length; j++)
-					if (live[i].gameObject != live[j].gameObject && live[i].Overlaps(live[j])) now.Add((live[i], live[j]));
+					if (live[i].gameObject != live[j].gameObject && (live[i].GetComponent<Rigidbody2D>() != null || live[j].GetComponent<Rigidbody2D>() != null)
+						&& live[i].Overlaps(live[j])) now.Add((live[i], live[j]));
 			foreach ((Collider2D a, Collider2D b) in now)
 			{
 				if (touching.Contains((a, b))) continue;
