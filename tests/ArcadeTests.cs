@@ -29,7 +29,7 @@ public class ArcadeTests
 		Assert.Equal(2, run.Board.current_zone_id);
 		Assert.Equal("silver_big_2", run.Sprite("level_1"));
 		Assert.Equal(touches, run.Touches);
-		Assert.Equal(9, run.Zombies().Count);
+		Assert.Equal(11, run.Zombies().Count);
 
 		while (run.Touches > 0)
 		{
