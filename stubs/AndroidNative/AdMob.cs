@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GADBannerSize { BANNER, SMART_BANNER, MEDIUM_RECTANGLE, FULL_BANNER, LEADERBOARD }
+public enum GADBannerSize { MEDIUM_RECTANGLE }
 
 public class GoogleMobileAdBanner
 {

@@ -13,13 +13,11 @@ public class GooglePurchaseTemplate
 public class BillingResult
 {
 	public bool isSuccess;
-	public string message;
 	public GooglePurchaseTemplate purchase;
 
-	public BillingResult(bool isSuccess, string sku, string message)
+	public BillingResult(bool isSuccess, string sku)
 	{
 		this.isSuccess = isSuccess;
-		this.message = message;
 		purchase = new GooglePurchaseTemplate { SKU = sku };
 	}
 }
@@ -48,12 +46,12 @@ public class AndroidInAppPurchaseManager
 	public void LoadStore(string base64EncodedPublicKey)
 	{
 		Debug.Log("Billing: store loaded, " + products.Count + " products");
-		ActionBillingSetupFinished?.Invoke(new BillingResult(true, string.Empty, "Setup finished"));
+		ActionBillingSetupFinished?.Invoke(new BillingResult(true, string.Empty));
 	}
 
 	public void RetrieveProducDetails()
 	{
-		ActionRetrieveProducsFinished?.Invoke(new BillingResult(true, string.Join(",", products), "Products retrieved"));
+		ActionRetrieveProducsFinished?.Invoke(new BillingResult(true, string.Join(",", products)));
 	}
 
 	public void Purchase(string sku)
@@ -61,12 +59,12 @@ public class AndroidInAppPurchaseManager
 		bool ok = paysForTests && products.Contains(sku);
 		if (ok) paid.Add(sku);
 		Debug.Log("Billing: purchase " + sku + (ok ? " paid" : " not paid"));
-		ActionProductPurchased?.Invoke(new BillingResult(ok, sku, ok ? "Purchased" : "User canceled"));
+		ActionProductPurchased?.Invoke(new BillingResult(ok, sku));
 	}
 
 	public void Consume(string sku)
 	{
 		bool ok = paid.Remove(sku);
-		ActionProductConsumed?.Invoke(new BillingResult(ok, sku, ok ? "Consumed" : "Item not owned"));
+		ActionProductConsumed?.Invoke(new BillingResult(ok, sku));
 	}
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-		public override string ToString() => name;
 
 		public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
@@ -45,7 +44,6 @@ namespace UnityEngine
 		internal bool isPrefab;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -104,7 +102,7 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public string tag => gameObject.tag;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
@@ -130,11 +128,7 @@ namespace UnityEngine
 			get => parentTransform == null ? local : parentTransform.position + local;
 			set => local = parentTransform == null ? value : value - parentTransform.position;
 		}
-		public Transform parent
-		{
-			get => parentTransform;
-			set => SetParent(value);
-		}
+		public Transform parent => parentTransform;
 
 		public void SetParent(Transform newParent)
 		{
@@ -171,7 +165,6 @@ namespace UnityEngine
 		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator routine = Engine.CallForRoutine(this, methodName, value);

@@ -24,7 +24,7 @@ namespace UnityEngine
 		static bool loading;
 		static string pendingKey;
 
-		public static int frameCount { get; private set; }
+		static int frameCount;
 		public static bool quitRequested { get; internal set; }
 		public static IEnumerable<GameObject> Objects => objects.ToArray();
 

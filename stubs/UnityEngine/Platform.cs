@@ -115,7 +115,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value.Replace("\t", " ").Replace("\n", " "));
 		public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-		public static int GetInt(string key) => Get(key, 0);
 		public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
 		public static string GetString(string key) => Get(key, string.Empty);
 		public static bool HasKey(string key)
