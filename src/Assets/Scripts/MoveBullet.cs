@@ -36,7 +36,7 @@ public class MoveBullet : MonoBehaviour
 			mc_ClassManager.mc_GeneratorLevel.DestroyInstanceBullet (gameObject);
 		}
 		//base movement
-		tr.position += new Vector3 (xMove * speed * Time.deltaTime, yMove * speed * Time.deltaTime, tr.position.z);
+		tr.position += new Vector3 (xMove * speed * Time.deltaTime, yMove * speed * Time.deltaTime, 0);
 		if (isIgnoreColliderFlag)
 		{
 			timeAtIgnoreCollider += Time.deltaTime;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-[SerializeField]
+[System.Serializable]
 public class Level
 {
 	public enum SkinsBoss {NON,PUMPKIN,PUMPKIN_Z,GHOST_E,DRAKULA_L,MUMMY,VAMPIRE,NEGAR_Z,LAMBERJAK,GOLEM,VEDMA};

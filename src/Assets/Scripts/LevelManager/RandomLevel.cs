@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-[SerializeField]
+[System.Serializable]
 public class RandomLevel
 {
 	public string map = string.Empty;

@@ -149,7 +149,7 @@ public class SoundsController : MonoBehaviour {
 
 	AudioClip currClip;
 
-	private Track lastTrackCicle = Track.GameBack;
+	private Track lastTrackCicle = Track.InterfaceClick;
 
 
 	#region instance
