@@ -5,11 +5,6 @@ public class DeadBossMachine : MonoBehaviour {
 	
 	public static DeadBossMachine instance;
 	
-	public DeadBossMachine()
-	{
-		
-	}
-	
 	public static DeadBossMachine GetInstance()
 	{
 		return instance;

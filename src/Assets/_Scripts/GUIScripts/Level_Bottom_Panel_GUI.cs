@@ -17,10 +17,6 @@ public class Level_Bottom_Panel_GUI : MonoBehaviour
 	
 	private Localize.LanguageType lang_window;
 
-	public Level_Bottom_Panel_GUI()
-	{
-	}
-	
 	public void LocalizeWindow()
 	{
 		if (lang_window == Localize.GetInstance().currentLanguage)

@@ -11,10 +11,6 @@ public class Level_Top_Panel_GUI : MonoBehaviour
 
 	private Localize.LanguageType lang_window;
 	
-	public Level_Top_Panel_GUI()
-	{
-	}
-	
 	public void LocalizeWindow()
 	{
 		touches_spr.gameObject.SetActive(true);

@@ -23,10 +23,6 @@ public class Menu_Start_GUI : MonoBehaviour
 	[HideInInspector]
 	public bool isRecord;
 	
-	public Menu_Start_GUI()
-	{
-	}
-	
 	public void LocalizeWindow()
 	{		
 		GoogleAdMobManager.GetInstance().CounterReset();
