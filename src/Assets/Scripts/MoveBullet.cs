@@ -60,7 +60,7 @@ public class MoveBullet : MonoBehaviour
 					int rand = UnityEngine.Random.Range (0, 100);
 					if (rand < 10) 
 					{
-						SoundsController.GetInstance().PlaySingle((SoundsController.Track)UnityEngine.Random.Range (7, 11));
+						SoundsController.GetInstance().PlaySingle((SoundsController.Track)UnityEngine.Random.Range ((int)SoundsController.Track.Z_FEAR_1, (int)SoundsController.Track.Z_FEAR_5));
 					}
 					mc_ClassManager.mc_GeneratorLevel.ChangeZombie (tempData, true);
 				}
@@ -173,7 +173,7 @@ public class MoveBullet : MonoBehaviour
 						try
 						{
 							Node tempPosNode = GeneratorLevel.s_GeneratorLevel.mapNodes [(int)tempVect.x, (int)tempVect.y];
-							Node oldNode = (Node) tempData.nodeClass;
+							Node oldNode = tempData.nodeClass;
 
 							if (tempPosNode.countForExplosion == -1) 
 							{
@@ -201,7 +201,7 @@ public class MoveBullet : MonoBehaviour
 						}
 						catch(Exception e)
 						{
-							print (e.Message.ToString ());
+							print (e.Message);
 						}
 					}
 					else
@@ -283,7 +283,7 @@ public class MoveBullet : MonoBehaviour
 							if ((tempVect.x <= 4) && (tempVect.x >= 0) && (tempVect.y <= 6) && (tempVect.y >= 0)) 
 							{
 								Node tempPosNode = GeneratorLevel.s_GeneratorLevel.mapNodes [(int)tempVect.x, (int)tempVect.y];
-								Node oldNode = (Node) tempData.nodeClass;
+								Node oldNode = tempData.nodeClass;
 
 								if (tempPosNode.countForExplosion == -1) 
 								{
@@ -313,7 +313,7 @@ public class MoveBullet : MonoBehaviour
 						}
 						catch(Exception e)
 						{
-							print (e.Message.ToString ());
+							print (e.Message);
 						}
 						tempBSM.targetPos = new Vector3(tempVect.x * 1.5f - 3 , tempVect.y * 1.5f - 4.5f , other.transform.position.z);
 						tempBSM.isMove = true;

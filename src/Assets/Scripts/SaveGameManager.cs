@@ -110,7 +110,7 @@ public class SaveGameManager : MonoBehaviour
 		{
 			string s1 = PlayerPrefs.GetString ("LevelsComplete");
 			string[] s2 = {","};
-			string[] s3 = s1.Split(s2, System.StringSplitOptions.RemoveEmptyEntries);;
+			string[] s3 = s1.Split(s2, System.StringSplitOptions.RemoveEmptyEntries);
 			listDumpLevels = ConvertArray_string_to_listInt (s3);
 			print (s1);
 		}

@@ -114,7 +114,7 @@ public class ActionOnBoss : MonoBehaviour
 
 		if (mc_elementInfo.nodeClass.countForExplosion - 10 > 0)
 		{
-			SoundsController.GetInstance().PlaySingle(((SoundsController.Track)Random.Range(35, 39))); // hit sound
+			SoundsController.GetInstance().PlaySingle((SoundsController.Track)Random.Range((int)SoundsController.Track.Boss_hit_1, (int)SoundsController.Track.Boss_hit_5)); // hit sound
 
 			mc_elementInfo.nodeClass.countForExplosion--;
 

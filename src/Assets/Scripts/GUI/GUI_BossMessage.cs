@@ -87,8 +87,8 @@ public class GUI_BossMessage : MonoBehaviour {
         top_obj.GetComponent<Image>().CrossFadeAlpha(1.0f,0.0f,true);
         bottom_obj.GetComponent<Image>().CrossFadeAlpha(1.0f,0.0f,true);
 
-        top_text.GetComponent<Text>().CrossFadeAlpha(1.0f,0.0f,true);
-        bottom_text.GetComponent<Text>().CrossFadeAlpha(1.0f,0.0f,true);
+        top_text.CrossFadeAlpha(1.0f,0.0f,true);
+        bottom_text.CrossFadeAlpha(1.0f,0.0f,true);
         CancelInvoke();
         
         if(GUI_Manager.GetInstance().IsWindowOpen(GUI_Manager.WindowType.Pause) || 
@@ -110,8 +110,8 @@ public class GUI_BossMessage : MonoBehaviour {
         top_obj.GetComponent<Image>().CrossFadeAlpha(0.0f,0.0f,true);
         bottom_obj.GetComponent<Image>().CrossFadeAlpha(0.0f,0.0f,true);
         
-        top_text.GetComponent<Text>().CrossFadeAlpha(0.0f,0.0f,true);
-        bottom_text.GetComponent<Text>().CrossFadeAlpha(0.0f,0.0f,true);
+        top_text.CrossFadeAlpha(0.0f,0.0f,true);
+        bottom_text.CrossFadeAlpha(0.0f,0.0f,true);
     }
     
     public Messages getMessage(Level.SkinsBoss _skin_boss)

@@ -182,7 +182,7 @@ public class GeneratorLevel : MonoBehaviour {
 				_currentElement.isExplosionProcess = true;
 				_currentElement.anim.SetTrigger ("isExplosion");
 
-				SoundsController.GetInstance ().PlaySingle ((SoundsController.Track)UnityEngine.Random.Range (2, 7));
+				SoundsController.GetInstance ().PlaySingle ((SoundsController.Track)UnityEngine.Random.Range ((int)SoundsController.Track.Z_EX_1, (int)SoundsController.Track.Z_FEAR_1));
 			}
 		}
 
@@ -785,7 +785,7 @@ public class GeneratorLevel : MonoBehaviour {
 								boss_action.InitBoss ();
 								boss_action.posIsPort = new Vector2 (current_x, current_y);
 								boss_action.StartActionBoss (params_zone [3], float.Parse (params_zone [4]), float.Parse (params_zone [5]));
-								boss_action.SetBloodNumbers ((int)(current_node.countForExplosion - 40));
+								boss_action.SetBloodNumbers (current_node.countForExplosion - 40);
 
 							} else {
 
@@ -801,7 +801,7 @@ public class GeneratorLevel : MonoBehaviour {
 						ActionOnBoss boss_typeAction = current_instance.GetComponent<ActionOnBoss> ();
 						boss_typeAction.InitBoss ();
 						boss_typeAction.StartActionBoss (params_zone [3], float.Parse (params_zone [4]), float.Parse (params_zone [5]));
-						boss_typeAction.SetBloodNumbers ((int)(current_node.countForExplosion - 40));
+						boss_typeAction.SetBloodNumbers (current_node.countForExplosion - 40);
 
 						if (isPortalFind) {
 							print (current_x + " " + current_y);
@@ -812,7 +812,7 @@ public class GeneratorLevel : MonoBehaviour {
 
 						ActionOnBoss boss_typeAction = current_instance.GetComponent<ActionOnBoss> ();
 						boss_typeAction.InitBoss ();
-						boss_typeAction.SetBloodNumbers ((int)(current_node.countForExplosion - 40));
+						boss_typeAction.SetBloodNumbers (current_node.countForExplosion - 40);
 
 						if (isPortalFind) {
 							boss_typeAction.posIsPort = portal_find;

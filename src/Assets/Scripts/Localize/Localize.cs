@@ -50,7 +50,7 @@ public class Localize : MonoBehaviour {
 
 		if(CheckLocalize == 0)
 	 	{
-			if (Application.systemLanguage == SystemLanguage.Russian || Application.systemLanguage == SystemLanguage.Russian || Application.systemLanguage == SystemLanguage.Belarusian
+			if (Application.systemLanguage == SystemLanguage.Russian || Application.systemLanguage == SystemLanguage.Belarusian
 			    || Application.systemLanguage == SystemLanguage.Ukrainian) {
 				currentLanguage = LanguageType.RU;
 			} else

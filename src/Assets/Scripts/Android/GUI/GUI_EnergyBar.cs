@@ -97,10 +97,10 @@ public class GUI_EnergyBar : MonoBehaviour {
 		if(_num>100){
 			_num = 100;
 		}
-		bubble_mesh.material.SetFloat("_Progress",(float)_num/100f);
-		fog_back_mesh.material.SetFloat("_Progress",(float)_num/100f);
-		fog_front_mesh.material.SetFloat("_Progress",(float)_num/100f);
-		energy_mesh.material.SetFloat("_Progress",(float)_num/100f);
+		bubble_mesh.material.SetFloat("_Progress",_num/100f);
+		fog_back_mesh.material.SetFloat("_Progress",_num/100f);
+		fog_front_mesh.material.SetFloat("_Progress",_num/100f);
+		energy_mesh.material.SetFloat("_Progress",_num/100f);
 
 		string tmp_text = _num.ToString();
 		if(tmp_text.Length ==1)
