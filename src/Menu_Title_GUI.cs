@@ -108,11 +108,11 @@ public class Menu_Title_GUI : MonoBehaviour {
 			count_en_4.gameObject.SetActive( false );
 			count_en_5.gameObject.SetActive( false );
 
-			string num_right = number.Substring(0, 1);
-			string num_left = number.Substring(1, 1);	
+			string num_1 = number.Substring(0, 1);
+			string num_2 = number.Substring(1, 1);	
 
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_right ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_left ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_1 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_2 ), GUIManager.NumberSpriteType.BLUE_BIG );
 			
 			count_en_1.transform.localPosition = new Vector3(-0.25f, 0, 0);
 			count_en_2.transform.localPosition = new Vector3(0.25f, 0, 0);
@@ -125,13 +125,13 @@ public class Menu_Title_GUI : MonoBehaviour {
 			count_en_4.gameObject.SetActive( false );
 			count_en_5.gameObject.SetActive( false );
 
-			string _1 = number.Substring(0, 1);
-			string _2 = number.Substring(1, 1);
-			string _3 = number.Substring(2, 1);
+			string num_1 = number.Substring(0, 1);
+			string num_2 = number.Substring(1, 1);
+			string num_3 = number.Substring(2, 1);
 
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _1 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _2 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _3 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_1 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_2 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_3 ), GUIManager.NumberSpriteType.BLUE_BIG );
 			
 			count_en_1.transform.localPosition = new Vector3(-0.5f, 0, 0);
 			count_en_2.transform.localPosition = new Vector3(0, 0, 0);
@@ -145,15 +145,15 @@ public class Menu_Title_GUI : MonoBehaviour {
 			count_en_4.gameObject.SetActive( true );
 			count_en_5.gameObject.SetActive( false );
 
-			string _1 = number.Substring(0, 1);
-			string _2 = number.Substring(1, 1);
-			string _3 = number.Substring(2, 1);
-			string _4 = number.Substring(3, 1);
+			string num_1 = number.Substring(0, 1);
+			string num_2 = number.Substring(1, 1);
+			string num_3 = number.Substring(2, 1);
+			string num_4 = number.Substring(3, 1);
 
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _1 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _2 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _3 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_4.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _4 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_1 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_2 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_3 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_4.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_4 ), GUIManager.NumberSpriteType.BLUE_BIG );
 
 			count_en_1.transform.localPosition = new Vector3(-0.75f, 0, 0);
 			count_en_2.transform.localPosition = new Vector3(-0.25f, 0, 0);
@@ -168,17 +168,17 @@ public class Menu_Title_GUI : MonoBehaviour {
 			count_en_4.gameObject.SetActive( true );
 			count_en_5.gameObject.SetActive( true );
 
-			string _1 = number.Substring(0, 1);
-			string _2 = number.Substring(1, 1);
-			string _3 = number.Substring(2, 1);
-			string _4 = number.Substring(3, 1);
-			string _5 = number.Substring(4, 1);
+			string num_1 = number.Substring(0, 1);
+			string num_2 = number.Substring(1, 1);
+			string num_3 = number.Substring(2, 1);
+			string num_4 = number.Substring(3, 1);
+			string num_5 = number.Substring(4, 1);
 
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _1 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _2 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _3 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_4.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _4 ), GUIManager.NumberSpriteType.BLUE_BIG );
-			count_en_5.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( _5 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_1 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_2 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_3 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_4.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_4 ), GUIManager.NumberSpriteType.BLUE_BIG );
+			count_en_5.sprite = GUIManager.s_GUIManager.GetSpriteNum( int.Parse( num_5 ), GUIManager.NumberSpriteType.BLUE_BIG );
 
 			count_en_1.transform.localPosition = new Vector3(-1.0f, 0, 0);
 			count_en_2.transform.localPosition = new Vector3(-0.5f, 0, 0);

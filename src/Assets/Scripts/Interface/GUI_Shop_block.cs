@@ -50,14 +50,14 @@ public class GUI_Shop_block : MonoBehaviour {
 			}
 			else if (stockenergy.Length == 2)
 			{
-				string tmp1 = stockenergy.Substring(0,1);
-				string tmp2 = stockenergy.Substring(1,1);
+				string num_1 = stockenergy.Substring(0,1);
+				string num_2 = stockenergy.Substring(1,1);
 
 				stock_n_1.gameObject.SetActive(true);
 				stock_n_2.gameObject.SetActive(true);
 				
-				stock_n_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(tmp1), GUIManager.NumberSpriteType.ORANGE_SHOP);
-				stock_n_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(tmp2), GUIManager.NumberSpriteType.ORANGE_SHOP);
+				stock_n_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1), GUIManager.NumberSpriteType.ORANGE_SHOP);
+				stock_n_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2), GUIManager.NumberSpriteType.ORANGE_SHOP);
 
 				stock_n_1.transform.localPosition = new Vector3(78, 0, 0);
 				stock_n_2.transform.localPosition = new Vector3(97, 0, 0);

@@ -116,10 +116,10 @@ public class GUI_EnergyBar : MonoBehaviour {
 			count_en_1.gameObject.SetActive(true);
 			count_en_2.gameObject.SetActive(true);
 			count_en_3.gameObject.SetActive(false);
-			string _undlNumIn = tmp_text.Substring(0, 1);
-			string _dNumIn = tmp_text.Substring(1, 1);
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_undlNumIn),GUIManager.NumberSpriteType.GREEN_SMALL);
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_dNumIn),GUIManager.NumberSpriteType.GREEN_SMALL);
+			string num_1 = tmp_text.Substring(0, 1);
+			string num_2 = tmp_text.Substring(1, 1);
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1),GUIManager.NumberSpriteType.GREEN_SMALL);
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2),GUIManager.NumberSpriteType.GREEN_SMALL);
 			count_en_1.transform.localPosition = new Vector3(-0.11f,0f,0f);
 			count_en_2.transform.localPosition = new Vector3(0.11f,0f,0f);
 			
@@ -129,12 +129,12 @@ public class GUI_EnergyBar : MonoBehaviour {
 			count_en_1.gameObject.SetActive(true);
 			count_en_2.gameObject.SetActive(true);
 			count_en_3.gameObject.SetActive(true);
-			string _undlNumIn = tmp_text.Substring(0, 1);
-			string _dNumIn = tmp_text.Substring(1, 1);
-			string _tNumIn = tmp_text.Substring(2, 1);
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_undlNumIn),GUIManager.NumberSpriteType.GREEN_SMALL);
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_dNumIn),GUIManager.NumberSpriteType.GREEN_SMALL);
-			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_tNumIn),GUIManager.NumberSpriteType.GREEN_SMALL);
+			string num_1 = tmp_text.Substring(0, 1);
+			string num_2 = tmp_text.Substring(1, 1);
+			string num_3 = tmp_text.Substring(2, 1);
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1),GUIManager.NumberSpriteType.GREEN_SMALL);
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2),GUIManager.NumberSpriteType.GREEN_SMALL);
+			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_3),GUIManager.NumberSpriteType.GREEN_SMALL);
 			count_en_1.transform.localPosition = new Vector3(-0.193f,0f,0f);
 			count_en_2.transform.localPosition = new Vector3(0f,0f,0f);
 			count_en_3.transform.localPosition = new Vector3(0.193f,0f,0f);
@@ -145,38 +145,38 @@ public class GUI_EnergyBar : MonoBehaviour {
 	public void SetMinute(int _num){
 
 		string tmp_text = _num.ToString();
-		string _tNumIn = "0";
-		string _dNumIn = "0";
+		string num_1 = "0";
+		string num_2 = "0";
 		if(tmp_text.Length ==2)
 		{
-			_tNumIn = tmp_text.Substring(0, 1);
-			_dNumIn = tmp_text.Substring(1, 1);
+			num_1 = tmp_text.Substring(0, 1);
+			num_2 = tmp_text.Substring(1, 1);
 		}
 		else
 		{
-			_dNumIn = tmp_text;
+			num_2 = tmp_text;
 		}
-		energy_min_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_tNumIn),GUIManager.NumberSpriteType.ORANGE_LIGHT);
-		energy_min_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_dNumIn),GUIManager.NumberSpriteType.ORANGE_LIGHT);
+		energy_min_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1),GUIManager.NumberSpriteType.ORANGE_LIGHT);
+		energy_min_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2),GUIManager.NumberSpriteType.ORANGE_LIGHT);
 		
 	}
 
 	public void SetSecond(int _num){
 
 		string tmp_text = _num.ToString();
-		string _tNumIn = "0";
-		string _dNumIn = "0";
+		string num_1 = "0";
+		string num_2 = "0";
 		if(tmp_text.Length ==2)
 		{
-			_tNumIn = tmp_text.Substring(0, 1);
-			_dNumIn = tmp_text.Substring(1, 1);
+			num_1 = tmp_text.Substring(0, 1);
+			num_2 = tmp_text.Substring(1, 1);
 		}
 		else
 		{
-			_dNumIn = tmp_text;
+			num_2 = tmp_text;
 		}
-		energy_sec_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_tNumIn),GUIManager.NumberSpriteType.ORANGE_LIGHT);
-		energy_sec_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_dNumIn),GUIManager.NumberSpriteType.ORANGE_LIGHT);
+		energy_sec_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1),GUIManager.NumberSpriteType.ORANGE_LIGHT);
+		energy_sec_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2),GUIManager.NumberSpriteType.ORANGE_LIGHT);
 	}
 	
 }

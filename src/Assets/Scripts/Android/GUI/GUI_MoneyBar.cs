@@ -69,10 +69,10 @@ public class GUI_MoneyBar : MonoBehaviour {
 			count_en_2.gameObject.SetActive(true);
 			count_en_3.gameObject.SetActive(false);
 			count_en_4.gameObject.SetActive(false);
-			string _undlNumIn = tmp_text.Substring(0, 1);
-			string _dNumIn = tmp_text.Substring(1, 1);
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_undlNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_dNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
+			string num_1 = tmp_text.Substring(0, 1);
+			string num_2 = tmp_text.Substring(1, 1);
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1),GUIManager.NumberSpriteType.SILVER_BIG);
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2),GUIManager.NumberSpriteType.SILVER_BIG);
 		}
 		else if(tmp_text.Length ==3)
 		{
@@ -80,12 +80,12 @@ public class GUI_MoneyBar : MonoBehaviour {
 			count_en_2.gameObject.SetActive(true);
 			count_en_3.gameObject.SetActive(true);
 			count_en_4.gameObject.SetActive(false);
-			string _undlNumIn = tmp_text.Substring(0, 1);
-			string _dNumIn = tmp_text.Substring(1, 1);
-			string _tNumIn = tmp_text.Substring(2, 1);
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_undlNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_dNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
-			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_tNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
+			string num_1 = tmp_text.Substring(0, 1);
+			string num_2 = tmp_text.Substring(1, 1);
+			string num_3 = tmp_text.Substring(2, 1);
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1),GUIManager.NumberSpriteType.SILVER_BIG);
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2),GUIManager.NumberSpriteType.SILVER_BIG);
+			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_3),GUIManager.NumberSpriteType.SILVER_BIG);
 		}
 		else if(tmp_text.Length ==4)
 		{
@@ -93,14 +93,14 @@ public class GUI_MoneyBar : MonoBehaviour {
 			count_en_2.gameObject.SetActive(true);
 			count_en_3.gameObject.SetActive(true);
 			count_en_4.gameObject.SetActive(true);
-			string _undlNumIn = tmp_text.Substring(0, 1);
-			string _dNumIn = tmp_text.Substring(1, 1);
-			string _tNumIn = tmp_text.Substring(2, 1);
-			string _hNumIn = tmp_text.Substring(3, 1);
-			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_undlNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
-			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_dNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
-			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_tNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
-			count_en_4.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(_hNumIn),GUIManager.NumberSpriteType.SILVER_BIG);
+			string num_1 = tmp_text.Substring(0, 1);
+			string num_2 = tmp_text.Substring(1, 1);
+			string num_3 = tmp_text.Substring(2, 1);
+			string num_4 = tmp_text.Substring(3, 1);
+			count_en_1.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_1),GUIManager.NumberSpriteType.SILVER_BIG);
+			count_en_2.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_2),GUIManager.NumberSpriteType.SILVER_BIG);
+			count_en_3.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_3),GUIManager.NumberSpriteType.SILVER_BIG);
+			count_en_4.sprite = GUIManager.s_GUIManager.GetSpriteNum(int.Parse(num_4),GUIManager.NumberSpriteType.SILVER_BIG);
 		}
 	}
 
