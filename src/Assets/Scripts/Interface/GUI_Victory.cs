@@ -55,14 +55,14 @@ public class GUI_Victory : MonoBehaviour {
 		GUIManager.s_GUIManager.mc_LevelGUI.mc_Level_Top_Panel_GUI.PanelHide();
 
 		// Сколько стоит перейти на следующий уровень
-		string nexttype = "next_hod";
+		string next_price_id = "next_hod";
 		if (GeneratorLevel.s_GeneratorLevel.isRandomLevel == true)
-			nexttype = "next_hod_arcada";
+			next_price_id = "next_hod_arcada";
 
-		PriceData pd3 = StoreData.GetInstance().GetPriceDataAt_sID(nexttype);
-		PriceData pd2 = StoreData.GetInstance().GetPriceDataAt_sID("energy_start_arcada");
+		PriceData next_price = StoreData.GetInstance().GetPriceDataAt_sID(next_price_id);
+		PriceData energy_arcada_price = StoreData.GetInstance().GetPriceDataAt_sID("energy_start_arcada");
 
-		retry_hod_price_txt.text = "" + pd2.price_pack;
+		retry_hod_price_txt.text = "" + energy_arcada_price.price_pack;
 
 		if ((GameCore.s_GameCore.user_unlim_energy == 1) || (GeneratorLevel.s_GeneratorLevel.isRandomLevel == false && SaveGameManager.s_SaveGameManager.GetLastLevelComplete() >= GeneratorLevel.s_GeneratorLevel.current_zone_id))
 		{
@@ -75,10 +75,10 @@ public class GUI_Victory : MonoBehaviour {
 			retry_core_img.gameObject.SetActive(true);
 		}
 
-		next_hod_price_txt.text = "" + pd3.price_pack;
+		next_hod_price_txt.text = "" + next_price.price_pack;
 
 		if ((GameCore.s_GameCore.user_unlim_energy == 1) || 
-			(pd3.price_pack == 0) ||
+			(next_price.price_pack == 0) ||
 			(GeneratorLevel.s_GeneratorLevel.isRandomLevel == false && SaveGameManager.s_SaveGameManager.GetLastLevelComplete() >= GeneratorLevel.s_GeneratorLevel.current_zone_id+1))
 		{
 			next_hod_price_txt.gameObject.SetActive(false);
@@ -144,11 +144,11 @@ public class GUI_Victory : MonoBehaviour {
 			if (GeneratorLevel.s_GeneratorLevel.isRandomLevel == true)
 			{
 				// Перейти на новый нужно серцо
-				PriceData pdd = StoreData.GetInstance().GetPriceDataAt_sID("energy_start_arcada");
+				PriceData energy_arcada_price = StoreData.GetInstance().GetPriceDataAt_sID("energy_start_arcada");
 				
 				if (GameCore.s_GameCore.user_unlim_energy == 0)
 				{
-					GameCore.s_GameCore.SaveEnergyMinus(pdd.price_pack);
+					GameCore.s_GameCore.SaveEnergyMinus(energy_arcada_price.price_pack);
 					
 					GUIManager.s_GUIManager.mc_EnergyBar.Init(true);
 				}
@@ -163,13 +163,11 @@ public class GUI_Victory : MonoBehaviour {
 		}
 		else if (isMenuClick == true)
 		{
-			string nexttype = "energy_start_arcada";
-
 			if ((GameCore.s_GameCore.user_unlim_energy == 0) && GeneratorLevel.s_GeneratorLevel.isRandomLevel == true)
 			{
-				PriceData pdd = StoreData.GetInstance().GetPriceDataAt_sID(nexttype);
+				PriceData energy_arcada_price = StoreData.GetInstance().GetPriceDataAt_sID("energy_start_arcada");
 								
-				GameCore.s_GameCore.SaveEnergyMinus(pdd.price_pack);
+				GameCore.s_GameCore.SaveEnergyMinus(energy_arcada_price.price_pack);
 							
 				GUIManager.s_GUIManager.mc_EnergyBar.Init(true);
 			}

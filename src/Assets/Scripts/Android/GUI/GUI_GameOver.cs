@@ -38,13 +38,13 @@ public class GUI_GameOver : MonoBehaviour {
 
 		GUIManager.s_GUIManager.mc_LevelGUI.mc_Level_Top_Panel_GUI.PanelHide();
 
-		string _need_wear_skin_id = "retry_hod";
+		string _price_id = "retry_hod";
 		if(GeneratorLevel.s_GeneratorLevel.isRandomLevel)
 		{
-			_need_wear_skin_id = "energy_start_arcada";
+			_price_id = "energy_start_arcada";
 		}
 
-		PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_need_wear_skin_id);
+		PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_price_id);
 		retray_price_txt.text = string.Empty+_price_energy_data_start.price_pack;
 		if(GameCore.s_GameCore.user_unlim_energy == 1 || (!GeneratorLevel.s_GeneratorLevel.isRandomLevel && SaveGameManager.s_SaveGameManager.GetLastLevelComplete()>=GeneratorLevel.s_GeneratorLevel.current_zone_id))
 		{
@@ -57,8 +57,8 @@ public class GUI_GameOver : MonoBehaviour {
 			retry_core_img.gameObject.SetActive(true);
 		}
 		
-		PriceData _price_energy_end = StoreData.GetInstance().GetPriceDataAt_sID("add_hod");
-		add_hod_price_txt.text = string.Empty+_price_energy_end.price_pack;
+		PriceData _price_coin_data_start = StoreData.GetInstance().GetPriceDataAt_sID("add_hod");
+		add_hod_price_txt.text = string.Empty+_price_coin_data_start.price_pack;
 		if(GeneratorLevel.s_GeneratorLevel.stat_zombie_in_zone >0)
 		{
 			add_hod_price_txt.gameObject.SetActive(true);
@@ -130,13 +130,13 @@ public class GUI_GameOver : MonoBehaviour {
 			}
 			else
 			{
-				string _need_wear_skin_id = "retry_hod";
+				string _price_id = "retry_hod";
 				if(GeneratorLevel.s_GeneratorLevel.isRandomLevel)
 				{
-					_need_wear_skin_id = "energy_start_arcada";
+					_price_id = "energy_start_arcada";
 				}
 
-				PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_need_wear_skin_id);
+				PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_price_id);
 
 
 				if(!GameCore.s_GameCore.isEnergyGameOverSwop)
@@ -194,13 +194,13 @@ public class GUI_GameOver : MonoBehaviour {
 		{
 			if(!GameCore.s_GameCore.isEnergyGameOverSwop)
 			{
-				string _need_wear_skin_id = "energy_start_arcada";
+				string _price_id = "energy_start_arcada";
 				if(!GeneratorLevel.s_GeneratorLevel.isRandomLevel)
 				{
-					_need_wear_skin_id = "retry_hod";
+					_price_id = "retry_hod";
 				}
 
-				PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_need_wear_skin_id);
+				PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_price_id);
 				GameCore.s_GameCore.SaveEnergyMinus(_price_energy_data_start.price_pack);
 				GUIManager.s_GUIManager.mc_EnergyBar.Init(true);
 			}

@@ -83,17 +83,17 @@ public class GUI_Pause : MonoBehaviour {
 		else if(isMenuClick)
 		{
 
-			string _need_wear_skin_id = "energy_start_arcada";
+			string _price_id = "energy_start_arcada";
 			
 			
 			if(!GeneratorLevel.s_GeneratorLevel.isRandomLevel)
 			{
-				_need_wear_skin_id = "retry_hod";
+				_price_id = "retry_hod";
 			}
 
 			if(GameCore.s_GameCore.user_unlim_energy == 0)
 			{
-				PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_need_wear_skin_id);
+				PriceData _price_energy_data_start = StoreData.GetInstance().GetPriceDataAt_sID(_price_id);
 				GameCore.s_GameCore.SaveEnergyMinus(_price_energy_data_start.price_pack);
 				GUIManager.s_GUIManager.mc_EnergyBar.Init(true);
 			}
