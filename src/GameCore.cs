@@ -94,17 +94,15 @@ public class GameCore : MonoBehaviour {
             int seconds = (int)(UnixTimeNow() - time_at_full);
             int minutes = Mathf.FloorToInt(seconds / 60F);
 			
-            int odign =  Mathf.FloorToInt(minutes / 1F);
-			
-			user_energy = Mathf.Min(user_energy + (1 * odign), 100);
+			user_energy = Mathf.Min(user_energy + minutes, 100);
 
 			if( user_energy < 100 && user_unlim_energy == 0 )
 			{
 				SaveGameManager.s_SaveGameManager.SaveEnergy( user_energy );
 				
-				int _odin = Random.Range(1, 20);
-				SaveGameManager.s_SaveGameManager.SaveEnergyTime( UnixTimeNow() - _odin );
-				time_at_full = UnixTimeNow() - _odin;
+				int _random_seconds = Random.Range(1, 20);
+				SaveGameManager.s_SaveGameManager.SaveEnergyTime( UnixTimeNow() - _random_seconds );
+				time_at_full = UnixTimeNow() - _random_seconds;
 			}
 		}
 		else if( user_unlim_energy == 1 )// Если есть режим неограниченой энергии.

@@ -234,8 +234,8 @@ public class MoveBullet : MonoBehaviour
 					} 
 					else 
 					{
-						GameObject __obj = Instantiate (tempBSD.particles_dead.gameObject, tempBSD.transform.position, Quaternion.identity) as GameObject;
-						__obj.GetComponent<ParticleSystem> ().Play ();
+						GameObject dead_particles = Instantiate (tempBSD.particles_dead.gameObject, tempBSD.transform.position, Quaternion.identity) as GameObject;
+						dead_particles.GetComponent<ParticleSystem> ().Play ();
 						tempData.nodeClass.countForExplosion = -1;
 						Destroy (tempData.gameObject);
 					}

@@ -108,11 +108,11 @@ public class SaveGameManager : MonoBehaviour
 	{
 		if (PlayerPrefs.HasKey ("LevelsComplete")) 
 		{
-			string s1 = PlayerPrefs.GetString ("LevelsComplete");
-			string[] s2 = {","};
-			string[] s3 = s1.Split(s2, System.StringSplitOptions.RemoveEmptyEntries);
-			listDumpLevels = ConvertArray_string_to_listInt (s3);
-			print (s1);
+			string saved_levels = PlayerPrefs.GetString ("LevelsComplete");
+			string[] separators = {","};
+			string[] level_ids = saved_levels.Split(separators, System.StringSplitOptions.RemoveEmptyEntries);
+			listDumpLevels = ConvertArray_string_to_listInt (level_ids);
+			print (saved_levels);
 		}
 	}
 
@@ -136,17 +136,17 @@ public class SaveGameManager : MonoBehaviour
 	private List<int> ConvertArray_string_to_listInt(string[] _array)
 	{
 		max_open_level = 0;
-		List<int> s1 = new List<int> ();
+		List<int> levels = new List<int> ();
 		foreach (string s in _array) 
 		{
 			int id = int.Parse (s);
-			s1.Add (id);
+			levels.Add (id);
 			if (max_open_level < id)
 			{
 				max_open_level = id;
 			}
 		}
-		return s1;
+		return levels;
 	}
 
 	private string ConvertList_Int_to_String(List<int> _list)

@@ -85,7 +85,7 @@ public class ActionOnBoss : MonoBehaviour
 
 	IEnumerator AnimationAI()
 	{
-		float isTimeWaite = 1f;
+		float waitTime = 1f;
 		bool isEyes = true;
 
 		while (true)
@@ -95,17 +95,17 @@ public class ActionOnBoss : MonoBehaviour
 			{
 				isEyes = false;
 				mc_elementInfo.anim.SetFloat("isEyesBlend", 0.51f);
-				isTimeWaite = 0.1f;
+				waitTime = 0.1f;
 			}
-			else if (isTimeWaite == 0.1f)
+			else if (waitTime == 0.1f)
 			{
 				isEyes = true;
 				mc_elementInfo.anim.SetFloat("isEyesBlend", 0.5f);
-				isTimeWaite = Random.Range(3f, 6f);
+				waitTime = Random.Range(3f, 6f);
 			}
 
 
-			yield return new WaitForSeconds(isTimeWaite);
+			yield return new WaitForSeconds(waitTime);
 		}
 	}
 
@@ -451,19 +451,19 @@ public class ActionOnBoss : MonoBehaviour
 		}
 
 		Color defoultColor = renderer_boss_skin.color;
-		float ecval = 0.1f;
+		float alpha_step = 0.1f;
 
 		while (true)
 		{
 			if (!isShow)
 			{
 
-				defoultColor.a = Mathf.Max(defoultColor.a - ecval, 0.2f);
+				defoultColor.a = Mathf.Max(defoultColor.a - alpha_step, 0.2f);
 
-				renderer_boss.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - ecval);
-				renderer_blood.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - ecval);
-				blood_num_1.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - ecval);
-				blood_num_2.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - ecval);
+				renderer_boss.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - alpha_step);
+				renderer_blood.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - alpha_step);
+				blood_num_1.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - alpha_step);
+				blood_num_2.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a - alpha_step);
 
 				if (defoultColor.a == 0.2f)
 				{
@@ -474,12 +474,12 @@ public class ActionOnBoss : MonoBehaviour
 			else
 			{
 
-				defoultColor.a = Mathf.Min(defoultColor.a + ecval, 1f);
+				defoultColor.a = Mathf.Min(defoultColor.a + alpha_step, 1f);
 
-				renderer_boss.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + ecval);
-				renderer_blood.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + ecval);
-				blood_num_1.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + ecval);
-				blood_num_2.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + ecval);
+				renderer_boss.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + alpha_step);
+				renderer_blood.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + alpha_step);
+				blood_num_1.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + alpha_step);
+				blood_num_2.color = new Color(defoultColor.r, defoultColor.g, defoultColor.b, defoultColor.a + alpha_step);
 
 				if (defoultColor.a == 1f)
 				{

@@ -70,7 +70,7 @@ public class ActionOnZombie : MonoBehaviour
 
 	IEnumerator AnimationAI()
 	{
-		float isTimeWaite = 1f;
+		float waitTime = 1f;
 		bool isEyes = true;
 
 		while (true)
@@ -85,23 +85,23 @@ public class ActionOnZombie : MonoBehaviour
 			{
 				isEyes = false;
 				mc_elementInfo.anim.SetFloat("isEyesBlend", 0.51f);
-				isTimeWaite = 0.1f;
+				waitTime = 0.1f;
 			}
-			else if (isTimeWaite == 0.1f)
+			else if (waitTime == 0.1f)
 			{
 				isEyes = true;
 				mc_elementInfo.anim.SetFloat("isEyesBlend", 0.5f);
-				isTimeWaite = UnityEngine.Random.Range(3f, 6f);
+				waitTime = UnityEngine.Random.Range(3f, 6f);
 			}
 
 
-			yield return new WaitForSeconds(isTimeWaite);
+			yield return new WaitForSeconds(waitTime);
 		}
 	}
 
 	IEnumerator AnimationShow()
 	{
-		float isTimeWaite = 0.2f;
+		float waitTime = 0.2f;
 		bool isShow = true;
 
 		while (true)
@@ -117,15 +117,15 @@ public class ActionOnZombie : MonoBehaviour
 			{
 				isShow = false;
 				mc_elementInfo.anim.SetBool(mc_elementInfo.ChangeName_anim, true);
-				isTimeWaite = 0.2f;
+				waitTime = 0.2f;
 			}
-			else if (isTimeWaite == 0.2f)
+			else if (waitTime == 0.2f)
 			{
 				mc_elementInfo.anim.SetBool(mc_elementInfo.ChangeName_anim, false);
 				break;
 			}
 
-			yield return new WaitForSeconds(isTimeWaite);
+			yield return new WaitForSeconds(waitTime);
 		}
 	}
 }

@@ -43,9 +43,9 @@ public class GUI_BossMessage : MonoBehaviour {
          }
 
         string[] delimeterChar = {"+"};
-        string[] wr = _message.Split (delimeterChar,System.StringSplitOptions.RemoveEmptyEntries);
+        string[] variants = _message.Split (delimeterChar,System.StringSplitOptions.RemoveEmptyEntries);
 
-        top_text.text = wr[Random.Range(0,wr.Length)];
+        top_text.text = variants[Random.Range(0,variants.Length)];
         
         top_obj.SetActive(true);
         bottom_obj.SetActive(false);
@@ -73,9 +73,9 @@ public class GUI_BossMessage : MonoBehaviour {
          }
 
         string[] delimeterChar = {"+"};
-        string[] wr = _message.Split (delimeterChar,System.StringSplitOptions.RemoveEmptyEntries);
+        string[] variants = _message.Split (delimeterChar,System.StringSplitOptions.RemoveEmptyEntries);
 
-        bottom_text.text = wr[Random.Range(0,wr.Length)];
+        bottom_text.text = variants[Random.Range(0,variants.Length)];
         
         bottom_obj.SetActive(true);
         top_obj.SetActive(false);

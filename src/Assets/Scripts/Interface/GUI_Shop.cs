@@ -427,19 +427,19 @@ public class GUI_Shop : MonoBehaviour {
 	private bool GetApplicationInstalled(string bundleID)
 	{
 		AndroidJavaClass customLauncher = new AndroidJavaClass("com.unity3d.player.UnityPlayer");              
-		AndroidJavaObject ini = customLauncher.GetStatic<AndroidJavaObject>("currentActivity");            
+		AndroidJavaObject current_activity = customLauncher.GetStatic<AndroidJavaObject>("currentActivity");            
 		           
 		// Get Packages
-		AndroidJavaObject package_manager = ini.Call<AndroidJavaObject>("getPackageManager");              
+		AndroidJavaObject package_manager = current_activity.Call<AndroidJavaObject>("getPackageManager");              
 		
-		AndroidJavaObject app1 = null;
+		AndroidJavaObject launch_intent = null;
 		
 		try {
-			app1 = package_manager.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleID);
+			launch_intent = package_manager.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleID);
 		} catch (System.Exception) {
 		}
 		
-		if (app1 == null)
+		if (launch_intent == null)
 		{
 			return false;
 		}

@@ -84,7 +84,6 @@ public class ZBAnalitics : MonoBehaviour {
 		yield return site;
 	}
 	private string GenerateUnicCode(){
-		string generate = "user_" + Random.Range(1,1000) + Random.Range(100,1000) + Random.Range(1,1000);
-		return generate;
+		return "user_" + Random.Range(1,1000) + Random.Range(100,1000) + Random.Range(1,1000);
 	}
 }
