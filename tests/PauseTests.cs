@@ -28,6 +28,8 @@ public class PauseTests
 		run.Click("ShopClose");
 		run.Wait(1);
 		Assert.True(run.WindowOpen(GUI_Manager.WindowType.Pause));
+		run.Tap(0, 0);
+		Assert.Equal(5, run.Touches);
 
 		run.Click("PauseMenu");
 		run.Wait(2);

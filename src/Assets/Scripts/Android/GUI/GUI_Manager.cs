@@ -67,7 +67,10 @@ public class GUI_Manager : MonoBehaviour {
 		{
 			listWondowsOpen.Remove(_manageAction);
 		}
-		FaderHalfHide();
+		if(listWondowsOpen.Count == 0)
+		{
+			FaderHalfHide();
+		}
 
 		if(next_open != WindowType.None)
 		{
