@@ -31,6 +31,13 @@ public class BossTests
 		Assert.True(run.WindowOpen(GUI_Manager.WindowType.Reward));
 		Assert.Equal(5, run.Core.user_gold);
 		Assert.Contains("LevelsComplete\ts\t1,2,3,4,5,6,7,8,9,10,", run.Prefs);
+
+		run.Wait(4);
+		run.Click("VictoryMenu");
+		run.Wait(2);
+		run.Click("Puzzle");
+		run.Wait(1);
+		Assert.Equal("block_open", run.Sprite("levels2_btn_1"));
 	}
 
 	// What the boss of LEVEL is, sampled every tenth of a second for SECONDS.

@@ -100,6 +100,10 @@ public class SaveGameManager : MonoBehaviour
 		if (listDumpLevels.Contains(_id) == false)
 		{
 			listDumpLevels.Add(_id);
+			if (max_open_level < _id)
+			{
+				max_open_level = _id;
+			}
 			PlayerPrefs.SetString ("LevelsComplete", ConvertList_Int_to_String (listDumpLevels));
 		}
 	}
