@@ -92,7 +92,7 @@ public class GameCore : MonoBehaviour {
         if (UnixTimeNow() - time_at_full > 90 && user_unlim_energy == 0)
 		{
             int seconds = (int)(UnixTimeNow() - time_at_full);
-            int minutes = Mathf.FloorToInt(seconds / 60F);
+            int minutes = Mathf.FloorToInt(seconds / 90F);
 			
 			user_energy = Mathf.Min(user_energy + minutes, 100);
 

@@ -12,8 +12,8 @@ public class StartAndMenuTests
 		Assert.Equal("blue_big_2", run.Sprite("title_score_2"));
 		Assert.Equal("blue_big_0", run.Sprite("title_score_3"));
 		Assert.False(run.Shown("title_score_4"));
-		Assert.Equal(50, run.Core.user_energy);
-		Assert.Contains("energy\ti\t50", run.Prefs);
+		Assert.Equal(46, run.Core.user_energy);
+		Assert.Contains("energy\ti\t46", run.Prefs);
 		Assert.Equal(7, run.Core.user_gold);
 
 		run.Click("Play");
@@ -21,7 +21,7 @@ public class StartAndMenuTests
 		Assert.Equal(GameCore.MenuStatusType.START, run.Core.current_menu_status);
 		Assert.True(run.Shown("Puzzle"));
 		Assert.False(run.Shown("Play"));
-		Assert.Equal("green_small_5", run.Sprite("energy_1"));
+		Assert.Equal("green_small_4", run.Sprite("energy_1"));
 	}
 
 	[Fact]
