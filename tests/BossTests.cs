@@ -69,6 +69,20 @@ public class BossTests
 	}
 
 	[Fact]
+	public void StoppedBossActionSwitchesNoMore()
+	{
+		using GameRun run = new GameRun("LevelsComplete", Completed(49));
+		run.OpenLevel(50);
+		ElementInfo boss = run.Board.current_Boss;
+		for (int i = 0; i < 100 && boss.nodeProperties != ElementInfo.TypeProperies.ABSORB; i++) run.Wait(0.1f);
+		for (int i = 0; i < 100 && boss.nodeProperties == ElementInfo.TypeProperies.ABSORB; i++) run.Wait(0.1f);
+		boss.GetComponent<ActionOnBoss>().StopIterators();
+		run.Wait(5);
+		Assert.Equal(ElementInfo.TypeProperies.EXPLOSION, boss.nodeProperties);
+		Assert.Equal(1f, boss.GetComponent<ActionOnBoss>().renderer_boss_skin.color.a);
+	}
+
+	[Fact]
 	public void HitLumberjackThrowsItsAxeAtAZombie()
 	{
 		using GameRun run = new GameRun("LevelsComplete", Completed(79));

@@ -366,6 +366,10 @@ public class ActionOnBoss : MonoBehaviour
 		while (isWorksActionsBoss)
 		{
 			yield return new WaitForSeconds(waitForIteration);
+			if (!isWorksActionsBoss)
+			{
+				break;
+			}
 
 			if (!isStateHideFlag)
 			{
@@ -400,6 +404,10 @@ public class ActionOnBoss : MonoBehaviour
 		while (isWorksActionsBoss)
 		{
 			yield return new WaitForSeconds(waitForIteration);
+			if (!isWorksActionsBoss)
+			{
+				break;
+			}
 
 			if (!isStateBatFlag)
 			{
@@ -501,6 +509,10 @@ public class ActionOnBoss : MonoBehaviour
 		while (isWorksActionsBoss)
 		{
 			yield return new WaitForSeconds(waitForIteration);
+			if (!isWorksActionsBoss)
+			{
+				break;
+			}
 
 			if (!isStateRipFlag)
 			{
@@ -534,6 +546,10 @@ public class ActionOnBoss : MonoBehaviour
 		{
 
 			yield return new WaitForSeconds(waitForIteration);
+			if (!isWorksActionsBoss)
+			{
+				break;
+			}
 
 			if (!isStateReflexFlag)
 			{
@@ -573,6 +589,10 @@ public class ActionOnBoss : MonoBehaviour
 		while (isWorksActionsBoss)
 		{
 			yield return new WaitForSeconds(waitForIteration);
+			if (!isWorksActionsBoss)
+			{
+				break;
+			}
 
 			if (!isStatePortFlag)
 			{
