@@ -665,10 +665,9 @@ public class ActionOnBoss : MonoBehaviour
 
 	IEnumerator PortMove(ElementInfo _element)
 	{
-		IEnumerator doubleVision = DoubleVision(_element);
-		StartCoroutine(doubleVision);
+		StartCoroutine("DoubleVision", _element);
 		yield return new WaitForSeconds(0.8f);
-		StopCoroutine(doubleVision);
+		StopCoroutine("DoubleVision");
 
 		first_train.gameObject.SetActive(false);
 		second_train.gameObject.SetActive(false);
