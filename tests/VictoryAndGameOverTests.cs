@@ -27,6 +27,8 @@ public class VictoryAndGameOverTests
 		run.Wait(4);
 		Assert.False(run.WindowOpen(GUI_Manager.WindowType.Reward));
 		Assert.True(run.WindowOpen(GUI_Manager.WindowType.Victory));
+		Assert.Contains("victory_next_price: \"5\" (40.3, 0)", run.Screen);
+		Assert.True(run.Shown("victory_next_energy"));
 		run.Click("VictoryNext");
 		run.Wait(2);
 		Assert.Equal(2, run.Board.current_level.id_level);

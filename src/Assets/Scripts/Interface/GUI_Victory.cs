@@ -86,8 +86,8 @@ public class GUI_Victory : MonoBehaviour {
 		}
 		else
 		{
-			next_hod_price_txt.gameObject.SetActive(false);
-			next_core_img.gameObject.SetActive(false);
+			next_hod_price_txt.gameObject.SetActive(true);
+			next_core_img.gameObject.SetActive(true);
 		}
 		
 		// Выводим рекламу
