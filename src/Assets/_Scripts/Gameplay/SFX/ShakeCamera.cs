@@ -7,6 +7,8 @@ public class ShakeCamera : MonoBehaviour {
 	private float duration = 10.0f;
 	private float magnitude = 0.1f;
 	private float elapsed = 0.0f;
+	private int shakes = 0;
+	private Vector3 originalCamPos;
 
 	#region instance
 	public static ShakeCamera GetInstance(){
@@ -35,7 +37,7 @@ public class ShakeCamera : MonoBehaviour {
 		elapsed = 0.0f;
 		duration = 10.0f;
 		magnitude = 0.05f;
-		Vector3 originalCamPos = Camera.main.transform.position;
+		if (shakes++ == 0) originalCamPos = Camera.main.transform.position;
 		float damper = 0.0f;
 		float x = 0.0f;
 		float y = 0.0f;
@@ -51,19 +53,19 @@ public class ShakeCamera : MonoBehaviour {
 			x *= magnitude * damper;
 			y *= magnitude * damper;
 			
-			Camera.main.transform.position = new Vector3(x,y, originalCamPos.z);
+			Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 			
 			yield return null;
 		}
 		
-		Camera.main.transform.position = originalCamPos;
+		if (--shakes == 0) Camera.main.transform.position = originalCamPos;
 	}
 
 	IEnumerator ShakeImpulsLeft() {
-		elapsed = 0.0f;
-		duration = 0.1f;
-		magnitude = 0.1f;
-		Vector3 originalCamPos = Camera.main.transform.position;
+		float elapsed = 0.0f;
+		float duration = 0.1f;
+		float magnitude = 0.1f;
+		if (shakes++ == 0) originalCamPos = Camera.main.transform.position;
 		float damper = 0.0f;
 		float x = 0.0f;
 		float y = 0.0f;
@@ -79,12 +81,12 @@ public class ShakeCamera : MonoBehaviour {
 			x *= magnitude * damper;
 			y *= magnitude * damper;
 			
-			Camera.main.transform.position = new Vector3(x,y, originalCamPos.z);
+			Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 			
 			yield return null;
 		}
 		
-		Camera.main.transform.position = originalCamPos;
+		if (--shakes == 0) Camera.main.transform.position = originalCamPos;
 	}
 
 
