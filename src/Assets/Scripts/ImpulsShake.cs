@@ -6,6 +6,8 @@ public class ImpulsShake : MonoBehaviour {
 	float elapsed = 0.0f;
 	float duration  = 1f;
 	float magnitude = 0.1f;
+	int shakes = 0;
+	Vector3 originalCamPos;
 	
 	public void EmitShake()
 	{
@@ -18,7 +20,7 @@ public class ImpulsShake : MonoBehaviour {
 		elapsed  = 0.0f;
 		duration = 0.1f;
 		magnitude = 0.1f;
-		Vector3 originalCamPos = transform.position;
+		if (shakes++ == 0) originalCamPos = transform.position;
 
 
 		
@@ -39,7 +41,7 @@ public class ImpulsShake : MonoBehaviour {
 
 		}
 
-		transform.position = originalCamPos;
+		if (--shakes == 0) transform.position = originalCamPos;
 	}
 
 
