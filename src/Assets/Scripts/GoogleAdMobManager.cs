@@ -158,6 +158,7 @@ public class GoogleAdMobManager : MonoBehaviour {
 	void OnInterstisialsOpen()
 	{
 	    IsInterstisialsAdOpen = true;
+	    IsInterstisialsAdReady = false;
 	}
 	
 	void OnInterstisialsClosed()
