@@ -79,6 +79,7 @@ namespace UnityEngine
 		public static int Min(int a, int b) => Math.Min(a, b);
 		public static float Min(float a, float b) => Math.Min(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
+		public static float Abs(float value) => Math.Abs(value);
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 	}
 

@@ -426,11 +426,11 @@ public class MoveBullet : MonoBehaviour
 		{
 			Instantiate (mc_ClassManager.mc_GeneratorLevel.bullet_explosion_instance, gameObject.transform.position, Quaternion.Euler (new Vector3 (0, 90, 0)));
 		}
-		if (vect2.y < vect1.y &&  vect1.x-vect2.x < 0.2f) 
+		if (vect2.y < vect1.y &&  Mathf.Abs(vect1.x-vect2.x) < 0.2f) 
 		{
 			Instantiate (mc_ClassManager.mc_GeneratorLevel.bullet_explosion_instance, gameObject.transform.position, Quaternion.Euler (new Vector3 (-90, 90, 0)));
 		}
-		else if (vect2.y > vect1.y && vect2.x - vect1.x < 0.2f) 
+		else if (vect2.y > vect1.y && Mathf.Abs(vect2.x - vect1.x) < 0.2f) 
 		{
 			Instantiate (mc_ClassManager.mc_GeneratorLevel.bullet_explosion_instance, gameObject.transform.position, Quaternion.Euler (new Vector3 (90, 90, 0)));
 		}
