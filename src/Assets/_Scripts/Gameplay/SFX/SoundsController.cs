@@ -180,6 +180,7 @@ public class SoundsController : MonoBehaviour {
 
 	public void PlaySingle(Track _track){
 		if (!isMuteSound) {
+			currClip = null;
 			if (_track == Track.InterfaceClick) {
 				currClip = interfaceClick;
 			}else if(_track == Track.TabShopClick){
@@ -268,7 +269,8 @@ public class SoundsController : MonoBehaviour {
 
 
 			
-			audioSingleSource.PlayOneShot (currClip);
+			if (currClip != null)
+				audioSingleSource.PlayOneShot (currClip);
 			
 		}
 	}
